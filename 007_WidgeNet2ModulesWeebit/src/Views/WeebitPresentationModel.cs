@@ -1,0 +1,277 @@
+using System.ComponentModel;
+using System.Collections.ObjectModel;
+using System.Windows;
+using System.Windows.Input;
+
+
+using Microsoft.Practices.Composite.Presentation;
+using Microsoft.Practices.Composite.Presentation.Commands;
+using Microsoft.Practices.Composite.Unity;
+using Microsoft.Practices.Composite.Presentation.Events;
+using Microsoft.Practices.Composite.Events;
+
+using WidgeNet2.Infrastructure;
+using WidgeNet2.Modules.Weebit.Services;
+
+namespace WidgeNet2.Modules.Weebit.Views
+{
+	/// <summary>
+	/// Drives the list and its buttons through three states: nothing being edited, editing an
+	/// existing entry, or editing a new one.
+	/// </summary>
+	public class WeebitPresentationModel : INotifyPropertyChanged
+	{
+		// States to determine which buttons are active/enabled
+		enum ViewStates {NoSelect, EditingExisting, EditingNew};
+
+		private ObservableCollection<WeebitViewModel> weebitListItems;
+		private IWeebitService weebitService;
+
+		// controller specific
+		private ViewStates currentState	= ViewStates.NoSelect;
+		private WeebitViewModel focusWeebit = null;
+		private WeebitViewModel editWeebit	= null;
+
+		private readonly DelegateCommand<string> newButtonCommand;
+		private readonly DelegateCommand<string> saveButtonCommand;
+		private readonly DelegateCommand<string> cancelButtonCommand;
+		private readonly DelegateCommand<string> selectButtonCommand;
+		
+
+		private IWeebitEditor _view;
+		public IWeebitEditor View
+		{
+			get { return _view; }
+			set { _view = value; }
+		}
+
+
+		public event PropertyChangedEventHandler PropertyChanged = delegate { };
+
+		/// <summary>
+		/// The view is created by the container and handed in; it is bound to this model before the
+		/// list is filled.
+		/// </summary>
+		public WeebitPresentationModel(IWeebitEditor view, IWeebitService weebitService)
+		{
+			View						= view;
+			View.SetModel(this);
+			this.weebitService			= weebitService;
+			this.weebitListItems		= new ObservableCollection<WeebitViewModel>();
+
+			// create weebits into the list box
+			WeebitData weebit;
+
+			foreach (WeebitData wd in weebitService.GetWeebits())
+			{
+				weebit					= wd;
+				weebitListItems.Add(new WeebitViewModel(weebit, weebitService));
+			}
+
+			// initialize command callback functions
+			this.newButtonCommand		= new DelegateCommand<string>(OnNew, CanNew);
+			this.saveButtonCommand		= new DelegateCommand<string>(OnSave, CanSave);
+			this.cancelButtonCommand	= new DelegateCommand<string>(OnCancel, CanCancel);
+			// The select command is never re-evaluated in ReEvaluateButtons, so its enabled state
+			// is only refreshed when WPF requeries on its own.
+			this.selectButtonCommand	= new DelegateCommand<string>(OnSelect, CanSelect);
+		}
+
+		// setup command interface for the view to bind to
+		public ICommand NewButtonCommand
+		{
+			get { return this.newButtonCommand; }
+		}
+		public ICommand SaveButtonCommand
+		{
+			get { return this.saveButtonCommand; }
+		}
+		public ICommand CancelButtonCommand
+		{
+			get { return this.cancelButtonCommand; }
+		}
+		public ICommand SelectButtonCommand
+		{
+			get { return this.selectButtonCommand; }
+		}
+
+		
+		// controller actions
+		private void OnSelect(string notused)
+		{
+			// Only valid after an entry has been focused; with no focused entry editWeebit becomes
+			// null and the property sets below throw.
+			this.editWeebit					= this.focusWeebit;
+			this.currentState				= ViewStates.EditingExisting;
+			this.editWeebit.IsItemEnabled	= true;
+			// The name is locked while editing an existing entry because it is the key
+			// UpdateWeebit uses to find the row.
+			this.editWeebit.IsNameEnabled	= false;
+			this.ReEvaluateButtons();
+		}
+
+		private bool CanSelect(string notused)
+		{
+			// as long as we are not processing do allow
+			if (this.currentState == ViewStates.NoSelect) return true;
+			// During an edit, selecting is allowed only while the focused entry is the one being
+			// edited.
+			if (this.focusWeebit == this.editWeebit) return true;
+			else return false;
+		}
+
+		private void OnNew(string notused)
+		{
+			this.currentState				= ViewStates.EditingNew;
+			// The new entry is appended to the list at once so it can be edited in place; Cancel
+			// removes it again.
+			this.editWeebit					= new WeebitViewModel(new WeebitData(), this.weebitService);
+			this.editWeebit.IsItemEnabled	= true;
+			weebitListItems.Add(this.editWeebit);
+			this.ReEvaluateButtons();
+		}
+
+		private bool CanNew(string notused)
+		{
+			bool retVal	= false;
+
+			if (this.currentState == ViewStates.NoSelect)	retVal = true;
+			
+			return retVal;
+		}
+
+		/// <summary>
+		/// The result of Save is ignored, so the state returns to NoSelect even when the service
+		/// reported a failure.
+		/// </summary>
+		private void OnSave(string notused)
+		{
+			// if we are editing a new one
+			if (this.currentState == ViewStates.EditingNew)
+			{
+				this.editWeebit.Save(true);
+			}
+			else // but not a new one
+			{
+				this.editWeebit.Save(false);
+			}
+			this.currentState				= ViewStates.NoSelect;
+			this.editWeebit					= null;
+			this.ReEvaluateButtons();
+		}
+
+		private bool CanSave(string notused)
+		{
+			bool retVal	= false;
+
+			if (this.currentState == ViewStates.EditingExisting ||
+				this.currentState == ViewStates.EditingNew)	retVal = true;
+			
+			return retVal;
+		}
+
+		/// <summary>
+		/// A new entry is dropped from the list, since it exists nowhere else; an existing one is
+		/// reloaded from the service.
+		/// </summary>
+		private void OnCancel(string notused)
+		{
+			if (this.currentState == ViewStates.EditingNew)
+			{
+				// if we darent save it, so delete it.
+				weebitListItems.Remove(this.editWeebit);
+			}
+			else
+			{
+				// otherwise, revert the edit back
+				this.editWeebit.Cancel();
+			}
+			this.editWeebit					= null;
+			this.currentState				= ViewStates.NoSelect;
+			this.ReEvaluateButtons();
+		}
+
+		private bool CanCancel(string notused)
+		{
+			bool retVal	= false;
+
+			if (this.currentState == ViewStates.EditingExisting ||
+				this.currentState == ViewStates.EditingNew) retVal = true;
+			
+			return retVal;
+		}
+
+
+		// properties associated with INotifyPropertyChanged protocol
+		// Selector Sections
+		public WeebitViewModel FocusWeebitItem
+		{
+			get
+			{
+				return focusWeebit;
+			}
+			set
+			{
+				// Null is ignored so clearing the list selection keeps the last focused entry.
+				if (value != null && this.focusWeebit != value)
+				{
+					this.focusWeebit	= value;
+					OnPropertyChanged("SelectorVisibility");
+				}
+			}
+		}
+
+		// used to control visibility of the Top Stack panel
+		// we will show it when we are not editing
+		public Visibility	SelectorVisibility
+		{
+			// Visible when idle or when the focused entry is the one being edited; otherwise
+			// hidden.
+			get
+			{
+				if (this.currentState == ViewStates.NoSelect) return Visibility.Visible;
+				if (this.focusWeebit == this.editWeebit) return Visibility.Visible;
+				else return Visibility.Hidden;
+			}
+		}
+
+		// used to determine if we can allow Presenter to enable and disable this presenter
+		// will only allow while in the noselect state
+		public bool CanEnablePresenter
+		{
+			get
+			{
+				if (this.currentState == ViewStates.NoSelect) return true;
+				else return false;
+			}
+		}
+
+		public ObservableCollection<WeebitViewModel> WeebitListItems
+		{
+			get { return weebitListItems; }
+		}
+
+		private void OnPropertyChanged(string propertyName)
+		{
+			PropertyChangedEventHandler handler	= this.PropertyChanged;
+
+			if (handler != null)
+			{
+				// raise the event
+				handler(this, new PropertyChangedEventArgs(propertyName));
+			}
+		}
+
+		/// <summary>
+		/// Commands do not track state themselves, so every state change must call this to refresh
+		/// the buttons.
+		/// </summary>
+		private void ReEvaluateButtons()
+		{
+			// force UI update for commands
+			cancelButtonCommand.RaiseCanExecuteChanged();
+			saveButtonCommand.RaiseCanExecuteChanged();
+			newButtonCommand.RaiseCanExecuteChanged();
+		}
+	}
+}
