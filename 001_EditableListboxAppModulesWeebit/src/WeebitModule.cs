@@ -1,6 +1,7 @@
 using Microsoft.Practices.Composite.Modularity;
 using Microsoft.Practices.Composite.Regions;
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Lifetime;
 using EditableListboxApp.Modules.Weebit.Services;
 using EditableListboxApp.Modules.Weebit.Views;
 

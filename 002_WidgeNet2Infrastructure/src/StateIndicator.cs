@@ -9,6 +9,7 @@ namespace WidgeNet2.Infrastructure
 		Info,
 		Idle,
 		Running,
-		Alarm
+		Alarm,
+		Error
 	}
 }

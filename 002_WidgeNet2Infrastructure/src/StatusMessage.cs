@@ -4,7 +4,7 @@ namespace WidgeNet2.Infrastructure
 {
 	//Provides infrastructure definition of some application wide events
 
-	public class StatusMsgReceivedEvent : CompositePresentationEvent<StatusMsgReceivedEvent> { } 
+	public class StatusMsgReceivedEvent : CompositePresentationEvent<StatusMsg> { } 
 
 	//Provides infrastructure definition of some application wide data objects, moved to infrastructure so
 	//other modules can consume

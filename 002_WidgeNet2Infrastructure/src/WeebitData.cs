@@ -75,6 +75,22 @@ namespace WidgeNet2.Infrastructure
 		}
 		#endregion
 
+		// Properties whose validation decides IsValid
+		private static readonly string[] ValidatedProperties = { "Name", "Description", "Length", "Width", "Height" };
+
+		/// <summary>
+		/// True when every validated property gives no error message.
+		/// </summary>
+		public bool IsValid()
+		{
+			foreach (string propertyName in ValidatedProperties)
+			{
+				if (this.GetValidationError(propertyName) != null)
+					return false;
+			}
+			return true;
+		}
+
 		/// <summary>
 		/// Returns an error message indicating what is wrong with this object.
 		/// </summary>

@@ -1,7 +1,7 @@
 using System.Windows;
 using Microsoft.Practices.Composite.Modularity;
 using Microsoft.Practices.Composite.Regions;
-using Microsoft.Practices.Unity;
+using Unity;
 using WidgeNet2.Modules.Console.Controllers;
 
 namespace WidgeNet2.Modules.Console

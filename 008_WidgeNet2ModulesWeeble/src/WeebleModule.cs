@@ -1,6 +1,7 @@
 using Microsoft.Practices.Composite.Modularity;
 using Microsoft.Practices.Composite.Regions;
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Lifetime;
 using WidgeNet2.Infrastructure;
 using WidgeNet2.Modules.Weeble.Services;
 using WidgeNet2.Modules.Weeble.Views;

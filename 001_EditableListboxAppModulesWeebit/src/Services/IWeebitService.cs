@@ -1,4 +1,4 @@
-using EditableListboxApp.Infrastructure;
+using WidgeNet2.Infrastructure;
 using System.Windows;
 
 namespace EditableListboxApp.Modules.Weebit.Services

@@ -5,7 +5,7 @@ using System.IO;
 using System.Diagnostics;
 using System.Reflection;
 using System.Collections.Generic;
-using EditableListboxApp.Infrastructure;
+using WidgeNet2.Infrastructure;
 
 namespace EditableListboxApp.Modules.Weebit.Services
 {

@@ -3,7 +3,7 @@ using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Input;
 using Microsoft.Practices.Composite.Presentation.Commands;
-using EditableListboxApp.Infrastructure;
+using WidgeNet2.Infrastructure;
 using EditableListboxApp.Modules.Weebit.Services;
 
 namespace EditableListboxApp.Modules.Weebit.Views

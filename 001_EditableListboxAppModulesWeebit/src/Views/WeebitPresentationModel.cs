@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using EditableListboxApp.Infrastructure;
+using WidgeNet2.Infrastructure;
 using EditableListboxApp.Modules.Weebit.Services;
 using Microsoft.Practices.Composite.Presentation.Commands;
 using WinFormsColor = System.Drawing.Color;

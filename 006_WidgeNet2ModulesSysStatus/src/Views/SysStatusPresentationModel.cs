@@ -1,5 +1,5 @@
 using Microsoft.Practices.Composite.Events;
-using Microsoft.Practices.Unity;
+using Unity;
 using WidgeNet2.Infrastructure;
 
 namespace WidgeNet2.Modules.SysStatus.Views

@@ -69,7 +69,7 @@ namespace WidgeNet2.Modules.Weebit.Services
 			{
 				StatusMsg taskMsg	= new StatusMsg();
 				taskMsg.sender		= moduleName;
-				taskMsg.state		= StateIndicator.ERROR;
+				taskMsg.state		= StateIndicator.Error;
 				taskMsg.msg			= "Failed to initialize Weebit data!";
 				statusService.ProcessMessage(taskMsg);
 			}
@@ -196,7 +196,7 @@ namespace WidgeNet2.Modules.Weebit.Services
 			{
 				StatusMsg taskMsg	= new StatusMsg();
 				taskMsg.sender		= moduleName;
-				taskMsg.state		= StateIndicator.ERROR;
+				taskMsg.state		= StateIndicator.Error;
 				taskMsg.msg			= "Failed to update Weebit data file. Error:" + e.Message;
 				statusService.ProcessMessage(taskMsg);
 			}
@@ -242,7 +242,7 @@ namespace WidgeNet2.Modules.Weebit.Services
 			{
 				StatusMsg taskMsg	= new StatusMsg();
 				taskMsg.sender		= moduleName;
-				taskMsg.state		= StateIndicator.ERROR;
+				taskMsg.state		= StateIndicator.Error;
 				taskMsg.msg			= "Failed to update Weebit data file! Error:" + e.Message;
 				statusService.ProcessMessage(taskMsg);
 			}
