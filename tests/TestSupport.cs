@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using WidgeNet2.Infrastructure;
 using WidgeNet2.Modules.Weebit.Services;
+using WidgeNet2.Modules.Weebit.Views;
 using WidgeNet2.Modules.Weeble.Services;
 using Xunit;
 
@@ -41,6 +42,16 @@ namespace WidgeNet2.Tests
         public void ProcessMessage(StatusMsg msg)
         {
             Messages.Add(msg);
+        }
+    }
+
+    public class TestWeebitEditor : IWeebitEditor
+    {
+        public WeebitPresentationModel Model;
+
+        public void SetModel(WeebitPresentationModel model)
+        {
+            Model = model;
         }
     }
 }

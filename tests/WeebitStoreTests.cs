@@ -1,6 +1,7 @@
 using System.Drawing;
 using System.Linq;
 using Microsoft.Practices.Composite.Events;
+using Microsoft.Practices.Composite.Presentation.Events;
 using WidgeNet2.Infrastructure;
 using WidgeNet2.Modules.Weebit.Services;
 using Xunit;
@@ -47,7 +48,7 @@ namespace WidgeNet2.Tests
         {
             EventAggregator events = new EventAggregator();
             WeebitData published = null;
-            events.GetEvent<WeebitUpdatedEvent>().Subscribe(w => published = w, Microsoft.Practices.Composite.Presentation.Events.ThreadOption.UIThread);
+            events.GetEvent<WeebitUpdatedEvent>().Subscribe(w => published = w, ThreadOption.UIThread);
             WeebitService service = new WeebitService(events, status);
             service.NewWeebit(Weebit("bolt", "hex bolt"));
             WeebitData bolt = Weebit("bolt", "long bolt");

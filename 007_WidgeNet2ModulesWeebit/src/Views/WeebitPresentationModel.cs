@@ -99,8 +99,7 @@ namespace WidgeNet2.Modules.Weebit.Views
 		// controller actions
 		private void OnSelect(string notused)
 		{
-			// Only valid after an entry has been focused; with no focused entry editWeebit becomes
-			// null and the property sets below throw.
+			// CanSelect keeps this from running before an entry has been focused.
 			this.editWeebit					= this.focusWeebit;
 			this.currentState				= ViewStates.EditingExisting;
 			this.editWeebit.IsItemEnabled	= true;
@@ -112,6 +111,8 @@ namespace WidgeNet2.Modules.Weebit.Views
 
 		private bool CanSelect(string notused)
 		{
+			// nothing to edit until an entry is focused
+			if (this.focusWeebit == null) return false;
 			// as long as we are not processing do allow
 			if (this.currentState == ViewStates.NoSelect) return true;
 			// During an edit, selecting is allowed only while the focused entry is the one being
