@@ -1,3 +1,4 @@
+using Microsoft.Practices.Composite.Events;
 using WidgeNet2.Infrastructure;
 
 namespace WidgeNet2.Modules.SysStatus.Services
@@ -7,8 +8,16 @@ namespace WidgeNet2.Modules.SysStatus.Services
     /// </summary>
     public class SysStatusService : ISysStatusService
     {
+        private readonly IEventAggregator eventAggregator;
+
+        public SysStatusService(IEventAggregator eventAggregator)
+        {
+            this.eventAggregator = eventAggregator;
+        }
+
         public void ProcessMessage(StatusMsg msg)
         {
+            eventAggregator.GetEvent<StatusMsgReceivedEvent>().Publish(msg);
         }
     }
 }
