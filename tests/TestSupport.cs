@@ -4,6 +4,7 @@ using WidgeNet2.Infrastructure;
 using WidgeNet2.Modules.Weebit.Services;
 using WidgeNet2.Modules.Weebit.Views;
 using WidgeNet2.Modules.Weeble.Services;
+using WidgeNet2.Modules.Weeble.Views;
 using Xunit;
 
 // The services share their data files beside the assemblies.
@@ -52,6 +53,13 @@ namespace WidgeNet2.Tests
         public void SetModel(WeebitPresentationModel model)
         {
             Model = model;
+        }
+    }
+
+    public class TestWeebleEditor : IWeebleEditor
+    {
+        public void SetModel(WeeblePresentationModel model)
+        {
         }
     }
 }
