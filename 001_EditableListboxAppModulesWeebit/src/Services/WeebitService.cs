@@ -131,12 +131,15 @@ namespace EditableListboxApp.Modules.Weebit.Services
 
                 if (rows.Length > 0)
                 {
-                    rows[0]["description"] = weebit.Description;
                     // Convert.ToSingle throws on non-numeric text, which is caught below and makes
-                    // the method return false.
-                    rows[0]["length"] = Convert.ToSingle(weebit.Length);
-                    rows[0]["width"] = Convert.ToSingle(weebit.Width);
-                    rows[0]["height"] = Convert.ToSingle(weebit.Height);
+                    // the method return false before any field of the row changes.
+                    float length = Convert.ToSingle(weebit.Length);
+                    float width = Convert.ToSingle(weebit.Width);
+                    float height = Convert.ToSingle(weebit.Height);
+                    rows[0]["description"] = weebit.Description;
+                    rows[0]["length"] = length;
+                    rows[0]["width"] = width;
+                    rows[0]["height"] = height;
                     rows[0]["color"] = weebit.WeebitColor.ToArgb();
                     rows[0]["type"] = (int)weebit.WeebitType;
 
@@ -169,9 +172,10 @@ namespace EditableListboxApp.Modules.Weebit.Services
                 return ret;
 
             //add a new weebit
+            DataRow dr = null;
             try
             {
-                DataRow dr = dtData.NewRow();
+                dr = dtData.NewRow();
                 dr["name"] = weebit.Name;
                 dr["description"] = weebit.Description;
                 dr["length"] = Convert.ToSingle(weebit.Length);
@@ -189,6 +193,9 @@ namespace EditableListboxApp.Modules.Weebit.Services
             }
             catch (Exception e)
             {
+                //a row the file did not take leaves the table again
+                if (dr != null && dr.RowState == DataRowState.Added)
+                    dtData.Rows.Remove(dr);
                 Debug.WriteLine("Failed to update Weebit data file! Error:" + e.Message);
             }
 

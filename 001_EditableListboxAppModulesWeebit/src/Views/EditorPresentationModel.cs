@@ -104,8 +104,8 @@ namespace EditableListboxApp.Modules.Weebit.Views
 
 
         /// <summary>
-        /// Edits whichever item is focused. This relies on the list having set FocusWeebitItem
-        /// before Select fires, since editWeebit is dereferenced right away.
+        /// Edits whichever item is focused. CanSelect keeps this from running before the list has
+        /// set FocusWeebitItem, since editWeebit is dereferenced right away.
         /// </summary>
         private void OnSelect(string notused)
         {
@@ -116,11 +116,12 @@ namespace EditableListboxApp.Modules.Weebit.Views
             // The name is the lookup key in the service, so it is locked while editing an existing
             // item.
             editWeebit.IsNameEnabled = false;            
+            ReEvaluateButtons();
         }
 
         private bool CanSelect(string notused)
         {
-            if (currentState == ViewStates.NoSelect)
+            if (currentState == ViewStates.NoSelect && focusWeebit != null)
                 return true;
             return false;
         }
@@ -137,6 +138,7 @@ namespace EditableListboxApp.Modules.Weebit.Views
             weebitListItems.Add(editWeebit);
             focusWeebit = editWeebit;
             OnPropertyChanged("FocusWeebitItem");
+            ReEvaluateButtons();
         }
 
         private bool CanNew(string notused)
@@ -149,23 +151,26 @@ namespace EditableListboxApp.Modules.Weebit.Views
         }
 
         /// <summary>
-        /// Clears the edit state whether or not the service reports success. The bool returned by
-        /// Save is not checked.
+        /// Clears the edit state only when the service reports success; otherwise the item stays
+        /// in edit so it can be corrected or cancelled.
         /// </summary>
         private void OnSave(string notused)
         {
 
             if (currentState == ViewStates.EditingNew)
             {
-                editWeebit.Save(true, weebitService);
+                if (!editWeebit.Save(true, weebitService))
+                    return;
             }
             else
             {
-                editWeebit.Save(false, weebitService);
+                if (!editWeebit.Save(false, weebitService))
+                    return;
             }
 
             currentState = ViewStates.NoSelect;
             editWeebit = null;
+            ReEvaluateButtons();
         }
 
         /// <summary>
@@ -196,6 +201,7 @@ namespace EditableListboxApp.Modules.Weebit.Views
 
             editWeebit = null;
             currentState = ViewStates.NoSelect;
+            ReEvaluateButtons();
         }
 
         private bool CanCancel(string notused)
@@ -231,7 +237,7 @@ namespace EditableListboxApp.Modules.Weebit.Views
                 if (value != null &&  focusWeebit != value)
                 {
                     focusWeebit = value;
-                    OnPropertyChanged("SelectorVisibility");
+                    ReEvaluateButtons();
                 }
             }
         }
@@ -240,7 +246,7 @@ namespace EditableListboxApp.Modules.Weebit.Views
         public Visibility SelectorVisibility
         {
             // While editing, only the row whose focus matches the edited item shows its Select
-            // button. Changing focus raises SelectorVisibility so the rows re-evaluate.
+            // button. Changing focus or state raises SelectorVisibility so the rows re-evaluate.
             get
             {
                 //visible only if state is noselect or if we are editing
@@ -267,6 +273,17 @@ namespace EditableListboxApp.Modules.Weebit.Views
             {
                 handler(this, new PropertyChangedEventArgs(propertyName));
             }
+        }
+
+        //commands do not requery on their own, so every state or focus change refreshes the
+        //buttons and the select button visibility
+        private void ReEvaluateButtons()
+        {
+            newButtonCommand.RaiseCanExecuteChanged();
+            saveButtonCommand.RaiseCanExecuteChanged();
+            cancelButtonCommand.RaiseCanExecuteChanged();
+            selectButtonCommand.RaiseCanExecuteChanged();
+            OnPropertyChanged("SelectorVisibility");
         }
     }
 }
