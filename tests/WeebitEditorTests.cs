@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Practices.Composite.Events;
 using Microsoft.Practices.Composite.Presentation.Events;
@@ -26,8 +27,11 @@ namespace WidgeNet2.Tests
             events.GetEvent<WeebitCreatedEvent>().Subscribe(w => created = w, ThreadOption.UIThread);
             WeebitPresentationModel model = new WeebitPresentationModel(new TestWeebitEditor(), service);
             Assert.False(model.SaveButtonCommand.CanExecute(null));
+            List<string> changed = new List<string>();
+            model.PropertyChanged += (sender, e) => changed.Add(e.PropertyName);
 
             model.NewButtonCommand.Execute(null);
+            Assert.Contains("SelectorVisibility", changed);
             WeebitViewModel item = model.WeebitListItems.Single();
             item.Name = "bolt";
             item.Description = "hex bolt";
@@ -41,6 +45,14 @@ namespace WidgeNet2.Tests
             Assert.Equal("bolt", created.Name);
             Assert.Equal(WeebitType.Custom, service.GetWeebit("bolt").WeebitType);
             Assert.True(model.NewButtonCommand.CanExecute(null));
+
+            // a refused duplicate stays in edit, to be corrected or cancelled
+            model.NewButtonCommand.Execute(null);
+            model.WeebitListItems.Last().Name = "bolt";
+            model.SaveButtonCommand.Execute(null);
+            Assert.True(model.SaveButtonCommand.CanExecute(null));
+            model.CancelButtonCommand.Execute(null);
+            Assert.Equal(new[] { item }, model.WeebitListItems);
         }
 
         [Fact]
@@ -62,6 +74,8 @@ namespace WidgeNet2.Tests
             Assert.False(item.IsItemEnabled);
 
             model.NewButtonCommand.Execute(null);
+            model.FocusWeebitItem = model.WeebitListItems.Last();
+            Assert.False(model.SelectButtonCommand.CanExecute(null));
             model.CancelButtonCommand.Execute(null);
 
             Assert.Equal(new[] { item }, model.WeebitListItems);

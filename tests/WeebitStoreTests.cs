@@ -60,6 +60,11 @@ namespace WidgeNet2.Tests
             WeebitData stored = new WeebitService(new EventAggregator(), status).GetWeebits().Single();
             Assert.Equal("long bolt", stored.Description);
             Assert.Equal("9", stored.Length);
+
+            bolt.Description = "wide bolt";
+            bolt.Width = "wide";
+            Assert.False(service.UpdateWeebit(bolt));
+            Assert.Equal("long bolt", service.GetWeebit("bolt").Description);
         }
 
         [Fact]

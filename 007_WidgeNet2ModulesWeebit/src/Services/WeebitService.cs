@@ -168,13 +168,16 @@ namespace WidgeNet2.Modules.Weebit.Services
 
 				if (rows.Length > 0)
 				{
-					rows[0]["description"]	= weebit.Description;
                     // Convert.ToSingle parses with the current culture and throws on empty or
                     // non-numeric text; the catch turns that into a status message and a false
-                    // result.
-                    rows[0]["length"]		= Convert.ToSingle(weebit.Length);
-                    rows[0]["width"]		= Convert.ToSingle(weebit.Width);
-                    rows[0]["height"]		= Convert.ToSingle(weebit.Height);
+                    // result before any field of the row changes.
+                    float length			= Convert.ToSingle(weebit.Length);
+                    float width				= Convert.ToSingle(weebit.Width);
+                    float height			= Convert.ToSingle(weebit.Height);
+					rows[0]["description"]	= weebit.Description;
+                    rows[0]["length"]		= length;
+                    rows[0]["width"]		= width;
+                    rows[0]["height"]		= height;
 					rows[0]["color"]		= weebit.WeebitColor.ToArgb();
 					rows[0]["type"]			= (int)weebit.WeebitType;
 
@@ -214,9 +217,10 @@ namespace WidgeNet2.Modules.Weebit.Services
 		
 			if (weebit == null) return addSuccess;
 			
+			DataRow newRow				= null;
 			try
             {
-                DataRow newRow			= dtData.NewRow();
+                newRow					= dtData.NewRow();
                 newRow["name"]			= weebit.Name;
                 newRow["description"]	= weebit.Description;
                 newRow["length"]		= Convert.ToSingle(weebit.Length);
@@ -225,8 +229,7 @@ namespace WidgeNet2.Modules.Weebit.Services
                 newRow["color"]			= weebit.WeebitColor.ToArgb();
                 newRow["type"]			= (int)weebit.WeebitType;
 
-                // If the file write below fails, the row is already in the table, so memory and
-                // file differ until the next successful save.
+                // If the file write below fails, the catch takes the row out of the table again.
                 dtData.Rows.Add(newRow);
 
                 // save the data file
@@ -240,6 +243,8 @@ namespace WidgeNet2.Modules.Weebit.Services
 			}
 			catch (Exception e)
 			{
+				if (!addSuccess && newRow != null && newRow.RowState == DataRowState.Added) dtData.Rows.Remove(newRow);
+
 				StatusMsg taskMsg	= new StatusMsg();
 				taskMsg.sender		= moduleName;
 				taskMsg.state		= StateIndicator.Error;

@@ -72,8 +72,6 @@ namespace WidgeNet2.Modules.Weebit.Views
 			this.newButtonCommand		= new DelegateCommand<string>(OnNew, CanNew);
 			this.saveButtonCommand		= new DelegateCommand<string>(OnSave, CanSave);
 			this.cancelButtonCommand	= new DelegateCommand<string>(OnCancel, CanCancel);
-			// The select command is never re-evaluated in ReEvaluateButtons, so its enabled state
-			// is only refreshed when WPF requeries on its own.
 			this.selectButtonCommand	= new DelegateCommand<string>(OnSelect, CanSelect);
 		}
 
@@ -115,9 +113,9 @@ namespace WidgeNet2.Modules.Weebit.Views
 			if (this.focusWeebit == null) return false;
 			// as long as we are not processing do allow
 			if (this.currentState == ViewStates.NoSelect) return true;
-			// During an edit, selecting is allowed only while the focused entry is the one being
-			// edited.
-			if (this.focusWeebit == this.editWeebit) return true;
+			// While editing an existing entry, selecting is allowed only while the focused entry is
+			// the one being edited; an unsaved new entry is never selected.
+			if (this.currentState == ViewStates.EditingExisting && this.focusWeebit == this.editWeebit) return true;
 			else return false;
 		}
 
@@ -142,19 +140,19 @@ namespace WidgeNet2.Modules.Weebit.Views
 		}
 
 		/// <summary>
-		/// The result of Save is ignored, so the state returns to NoSelect even when the service
-		/// reported a failure.
+		/// The state returns to NoSelect only when Save succeeds; after a failure, which the service
+		/// has reported, the entry stays in edit to be corrected or cancelled.
 		/// </summary>
 		private void OnSave(string notused)
 		{
 			// if we are editing a new one
 			if (this.currentState == ViewStates.EditingNew)
 			{
-				this.editWeebit.Save(true);
+				if (!this.editWeebit.Save(true)) return;
 			}
 			else // but not a new one
 			{
-				this.editWeebit.Save(false);
+				if (!this.editWeebit.Save(false)) return;
 			}
 			this.currentState				= ViewStates.NoSelect;
 			this.editWeebit					= null;
@@ -217,7 +215,7 @@ namespace WidgeNet2.Modules.Weebit.Views
 				if (value != null && this.focusWeebit != value)
 				{
 					this.focusWeebit	= value;
-					OnPropertyChanged("SelectorVisibility");
+					this.ReEvaluateButtons();
 				}
 			}
 		}
@@ -264,8 +262,8 @@ namespace WidgeNet2.Modules.Weebit.Views
 		}
 
 		/// <summary>
-		/// Commands do not track state themselves, so every state change must call this to refresh
-		/// the buttons.
+		/// Commands do not track state themselves, so every state or focus change must call this to
+		/// refresh the buttons and the select button visibility.
 		/// </summary>
 		private void ReEvaluateButtons()
 		{
@@ -273,6 +271,8 @@ namespace WidgeNet2.Modules.Weebit.Views
 			cancelButtonCommand.RaiseCanExecuteChanged();
 			saveButtonCommand.RaiseCanExecuteChanged();
 			newButtonCommand.RaiseCanExecuteChanged();
+			selectButtonCommand.RaiseCanExecuteChanged();
+			OnPropertyChanged("SelectorVisibility");
 		}
 	}
 }
