@@ -183,11 +183,12 @@ namespace WidgeNet2.Modules.Weeble.Services
             bool result = false;
             if (weeble == null)
                 return result;
+            DataRow newRow = null;
             try
             {
                 // The id column auto-increments, so newRow gets its id from NewRow and the parts
                 // below can copy it.
-                DataRow newRow = dsData.Tables["Weebles"].NewRow();
+                newRow = dsData.Tables["Weebles"].NewRow();
                 newRow["name"] = weeble.Name;
                 newRow["description"] = weeble.Description;
                 // The design row is added before its parts so the relation in the fresh schema
@@ -203,13 +204,16 @@ namespace WidgeNet2.Modules.Weeble.Services
                     newItem["centery"] = item.CenterY;
                     dsData.Tables["WeebleItems"].Rows.Add(newItem);
                 }
-                // Rows added before a failure here stay in memory even though false is returned.
+                // Rows added before a failure here are taken out again in the catch; the relation
+                // removes the parts with the design.
                 string execFolder = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
                 dsData.WriteXml(execFolder + @"\WeebleData.xml", XmlWriteMode.WriteSchema);
                 result = true;
             }
             catch (Exception Ex)
             {
+                if (newRow != null && newRow.RowState == DataRowState.Added)
+                    dsData.Tables["Weebles"].Rows.Remove(newRow);
                 StatusMsg status = new StatusMsg();
                 status.sender = moduleName;
                 status.state = StateIndicator.Error;
