@@ -27,8 +27,8 @@ namespace WidgeNet2.Modules.Console
             // controller wires to itself.
             WidgeNetViewController viewController = container.Resolve<WidgeNetViewController>();
             // Throws if the shell has not registered a region with this name.
-            IRegion toolbarRegoin = regionManager.Regions["ToolBarRegion"];
-            toolbarRegoin.Add(viewController.View);
+            IRegion toolbarRegion = regionManager.Regions["ToolBarRegion"];
+            toolbarRegion.Add(viewController.View);
         }
     }
 }

@@ -18,12 +18,12 @@ namespace WidgeNet2.Modules.SysReports
         }
 
         /// <summary>
-        /// Registration must come before Resolve, since Unity needs the ISysReporstView mapping to
+        /// Registration must come before Resolve, since Unity needs the ISysReportsView mapping to
         /// build the model's constructor argument.
         /// </summary>
         public void Initialize()
         {
-            container.RegisterType<ISysReporstView, SysReportsView>();
+            container.RegisterType<ISysReportsView, SysReportsView>();
             SysReportsPresentationModel sysReportsPresentationModel = container.Resolve<SysReportsPresentationModel>();
 
             // The indexer expects a region named "MainRegion" to be registered already by the

@@ -36,7 +36,7 @@ namespace WidgeNet2.Modules.Weebit
 			container.RegisterType<IWeebitEditor, WeebitEditor>();
 			
 			// when creating the presentationmodel, it itself creates the view
-			WeebitPresentationModel view	= container.Resolve<WeebitPresentationModel>();
+			WeebitPresentationModel model	= container.Resolve<WeebitPresentationModel>();
 
 			// With no scoped region manager the view is built but never shown.
 			IRegionManager mgr	= scopedRegionService.GetScopedRegionManager(ScopedRegionViews.SolutionViews);
@@ -44,7 +44,7 @@ namespace WidgeNet2.Modules.Weebit
 			if (mgr != null)
 			{
 				IRegion filesRegion			= mgr.Regions["SolutionRegion"];
-				filesRegion.Add(view.View);
+				filesRegion.Add(model.View);
 			}
 		}
 	}

@@ -33,11 +33,11 @@ namespace WidgeNet2.Modules.Weeble
             // Resolving the model also builds its view and subscribes it to events.
             WeeblePresentationModel model = container.Resolve<WeeblePresentationModel>();
 
-            IRegionManager scopedRegion = scopedRegionService.GetScopedRegionManager(ScopedRegionViews.SolutionViews);
+            IRegionManager scopedRegionManager = scopedRegionService.GetScopedRegionManager(ScopedRegionViews.SolutionViews);
             // With no scoped region manager, the view is built but never shown.
-            if (scopedRegion != null)
+            if (scopedRegionManager != null)
             {
-                IRegion parentRegion = scopedRegion.Regions["SolutionRegion"] as IRegion;
+                IRegion parentRegion = scopedRegionManager.Regions["SolutionRegion"] as IRegion;
                 parentRegion.Add(model.View);
             }
         }

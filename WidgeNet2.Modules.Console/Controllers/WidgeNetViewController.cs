@@ -52,10 +52,10 @@ namespace WidgeNet2.Modules.Console.Controllers
         private void OnSwitchWnd(string wnd)
         {
 
-            IRegion consoleContetRegion = this.regionManager.Regions["MainRegion"];
+            IRegion consoleContentRegion = this.regionManager.Regions["MainRegion"];
 
             // Deactivate all active views
-            IEnumerator<Object> e = consoleContetRegion.ActiveViews.GetEnumerator();
+            IEnumerator<Object> e = consoleContentRegion.ActiveViews.GetEnumerator();
             // Active views are copied first because deactivating them while enumerating
             // ActiveViews would change the collection being walked.
             List<Object> views = new List<object>();
@@ -63,14 +63,14 @@ namespace WidgeNet2.Modules.Console.Controllers
                 views.Add(e.Current );
 
             foreach( Object v in views )
-                consoleContetRegion.Deactivate(v);
+                consoleContentRegion.Deactivate(v);
 
             // Deactivation happens before the lookup, so an unknown name leaves every view hidden.
-            Object viewToActivate = consoleContetRegion.GetView(wnd);
+            Object viewToActivate = consoleContentRegion.GetView(wnd);
             // GetView returns null when no view was added under this name, and nothing is
             // activated then.
             if( viewToActivate != null )
-                consoleContetRegion.Activate(viewToActivate);
+                consoleContentRegion.Activate(viewToActivate);
             else
                 return;
         }

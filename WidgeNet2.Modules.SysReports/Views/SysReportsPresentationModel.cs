@@ -7,12 +7,12 @@ namespace WidgeNet2.Modules.SysReports.Views
     /// </summary>
     public class SysReportsPresentationModel
     {
-        public SysReportsPresentationModel(ISysReporstView view)
+        public SysReportsPresentationModel(ISysReportsView view)
         {
             View = view;
             View.SetModel(this);
         }
 
-        public ISysReporstView View { get; set; }
+        public ISysReportsView View { get; set; }
     }
 }

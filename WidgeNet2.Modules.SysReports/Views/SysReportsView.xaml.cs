@@ -4,7 +4,7 @@ using WidgeNet2.Modules.SysReports;
 
 namespace WidgeNet2.Modules.SysReports.Views
 {
-    public partial class SysReportsView : UserControl, ISysReporstView
+    public partial class SysReportsView : UserControl, ISysReportsView
     {
         public SysReportsView()
         {
@@ -20,7 +20,7 @@ namespace WidgeNet2.Modules.SysReports.Views
         }
     }
 
-    public interface ISysReporstView
+    public interface ISysReportsView
     {
         void SetModel(SysReportsPresentationModel model);
     }
