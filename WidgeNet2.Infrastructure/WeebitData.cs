@@ -153,7 +153,7 @@ namespace WidgeNet2.Infrastructure
 				{
 					// Parsing uses the current culture, so "1,5" is accepted where comma is the
 					// decimal separator; the parsed value is discarded and only success matters.
-					float fval = Convert.ToSingle(value);
+					Convert.ToSingle(value);
 					return null;
 				}
 				catch

@@ -37,7 +37,7 @@ namespace WidgeNet2.Modules.Weeble
             // With no scoped region manager, the view is built but never shown.
             if (scopedRegionManager != null)
             {
-                IRegion parentRegion = scopedRegionManager.Regions["SolutionRegion"] as IRegion;
+                IRegion parentRegion = scopedRegionManager.Regions["SolutionRegion"];
                 parentRegion.Add(model.View);
             }
         }

@@ -55,12 +55,9 @@ namespace WidgeNet2.Modules.Console.Controllers
             IRegion consoleContentRegion = this.regionManager.Regions["MainRegion"];
 
             // Deactivate all active views
-            IEnumerator<Object> e = consoleContentRegion.ActiveViews.GetEnumerator();
             // Active views are copied first because deactivating them while enumerating
             // ActiveViews would change the collection being walked.
-            List<Object> views = new List<object>();
-            while( e.MoveNext() )
-                views.Add(e.Current );
+            List<Object> views = new List<object>(consoleContentRegion.ActiveViews);
 
             foreach( Object v in views )
                 consoleContentRegion.Deactivate(v);

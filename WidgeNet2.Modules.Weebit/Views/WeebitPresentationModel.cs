@@ -60,11 +60,8 @@ namespace WidgeNet2.Modules.Weebit.Views
 			this.weebitListItems		= new ObservableCollection<WeebitViewModel>();
 
 			// create weebits into the list box
-			WeebitData weebit;
-
-			foreach (WeebitData wd in weebitService.GetWeebits())
+			foreach (WeebitData weebit in weebitService.GetWeebits())
 			{
-				weebit					= wd;
 				weebitListItems.Add(new WeebitViewModel(weebit, weebitService));
 			}
 
