@@ -2,6 +2,7 @@ using Microsoft.Practices.Composite.Modularity;
 using Microsoft.Practices.Composite.Regions;
 using Unity;
 using Unity.Lifetime;
+using WidgeNet2.Infrastructure;
 using EditableListboxApp.Modules.Weebit.Services;
 using EditableListboxApp.Modules.Weebit.Views;
 
@@ -29,7 +30,7 @@ namespace EditableListboxApp.Modules.Weebit
             //now inject main view into the regions so we see it.
             EditorPresentationModel presModel = container.Resolve<EditorPresentationModel>();
 
-            IRegion region = regionManager.Regions["MainRegion"];
+            IRegion region = regionManager.Regions[RegionNames.MainRegion];
             // The shell must define a region named MainRegion, or this indexer throws.
             region.Add(presModel.View);
         }

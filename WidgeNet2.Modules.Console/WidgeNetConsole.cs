@@ -2,6 +2,7 @@ using System.Windows;
 using Microsoft.Practices.Composite.Modularity;
 using Microsoft.Practices.Composite.Regions;
 using Unity;
+using WidgeNet2.Infrastructure;
 using WidgeNet2.Modules.Console.Controllers;
 
 namespace WidgeNet2.Modules.Console
@@ -27,7 +28,7 @@ namespace WidgeNet2.Modules.Console
             // controller wires to itself.
             WidgeNetViewController viewController = container.Resolve<WidgeNetViewController>();
             // Throws if the shell has not registered a region with this name.
-            IRegion toolbarRegion = regionManager.Regions["ToolBarRegion"];
+            IRegion toolbarRegion = regionManager.Regions[RegionNames.ToolBarRegion];
             toolbarRegion.Add(viewController.View);
         }
     }

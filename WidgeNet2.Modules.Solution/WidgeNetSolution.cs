@@ -28,10 +28,10 @@ namespace WidgeNet2.Modules.Solution
 
             SolutionPresentationModel solutionPresenter = container.Resolve<SolutionPresentationModel>();
 
-            IRegion region = regionManager.Regions["MainRegion"];
+            IRegion region = regionManager.Regions[RegionNames.MainRegion];
             // The true argument makes the region give the view its own scoped region manager,
             // returned here, so regions inside the solution panel stay apart from the main one.
-            IRegionManager scopedRegionManager = region.Add(solutionPresenter.View, "SolutionWnd", true);
+            IRegionManager scopedRegionManager = region.Add(solutionPresenter.View, ConsoleWindows.SolutionWnd, true);
 
             IRegionManagerService regionManagerService = container.Resolve<IRegionManagerService>();
             // Other parts find the panel's scope by this tag; if the tag is already present this

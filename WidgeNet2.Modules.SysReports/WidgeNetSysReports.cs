@@ -3,6 +3,7 @@ using Unity;
 using Microsoft.Practices.Composite.Regions;
 using WidgeNet2.Modules.SysReports.Views;
 using WidgeNet2.Modules.SysReports;
+using WidgeNet2.Infrastructure;
 
 namespace WidgeNet2.Modules.SysReports
 {
@@ -28,10 +29,10 @@ namespace WidgeNet2.Modules.SysReports
 
             // The indexer expects a region named "MainRegion" to be registered already by the
             // shell.
-            IRegion region = regionManager.Regions["MainRegion"];
+            IRegion region = regionManager.Regions[RegionNames.MainRegion];
             // Adds the view under the name "ReportsWnd", so the region can look it up later by
             // that name.
-            region.Add(sysReportsPresentationModel.View, "ReportsWnd");
+            region.Add(sysReportsPresentationModel.View, ConsoleWindows.ReportWnd);
         }
     }
 }

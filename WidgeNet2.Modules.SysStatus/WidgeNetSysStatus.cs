@@ -35,10 +35,10 @@ namespace WidgeNet2.Modules.SysStatus
 
             SysStatusPresentationModel model = container.Resolve<SysStatusPresentationModel>();
             // Throws if no region named "MainRegion" is registered by the shell.
-            IRegion region = regionManager.Regions["MainRegion"];
+            IRegion region = regionManager.Regions[RegionNames.MainRegion];
             // The view is added under the name "StatusWnd", the key for finding it in the region
             // later.
-            region.Add(model.View, "StatusWnd");
+            region.Add(model.View, ConsoleWindows.StatusWnd);
         }
 
     }

@@ -43,7 +43,7 @@ namespace WidgeNet2.Modules.Weebit
 
 			if (mgr != null)
 			{
-				IRegion filesRegion			= mgr.Regions["SolutionRegion"];
+				IRegion filesRegion			= mgr.Regions[RegionNames.SolutionRegion];
 				filesRegion.Add(model.View);
 			}
 		}

@@ -37,7 +37,7 @@ namespace WidgeNet2.Modules.Weeble
             // With no scoped region manager, the view is built but never shown.
             if (scopedRegionManager != null)
             {
-                IRegion parentRegion = scopedRegionManager.Regions["SolutionRegion"];
+                IRegion parentRegion = scopedRegionManager.Regions[RegionNames.SolutionRegion];
                 parentRegion.Add(model.View);
             }
         }

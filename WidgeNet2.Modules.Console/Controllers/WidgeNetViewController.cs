@@ -4,6 +4,7 @@ using Microsoft.Practices.Composite.Presentation.Commands;
 using Microsoft.Practices.Composite.Regions;
 using System.Windows.Input;
 using WidgeNet2.Modules.Console;
+using WidgeNet2.Infrastructure;
 using System.Collections.Generic;
 
 namespace WidgeNet2.Modules.Console.Controllers
@@ -52,7 +53,7 @@ namespace WidgeNet2.Modules.Console.Controllers
         private void OnSwitchWnd(string wnd)
         {
 
-            IRegion consoleContentRegion = this.regionManager.Regions["MainRegion"];
+            IRegion consoleContentRegion = this.regionManager.Regions[RegionNames.MainRegion];
 
             // Deactivate all active views
             // Active views are copied first because deactivating them while enumerating
